@@ -1,0 +1,58 @@
+namespace dmsgw.Transfer.Net
+{
+    /// <summary>
+    /// 列挙型(処理結果)
+    /// </summary>
+    public enum HttpResult
+    {
+        /// <summary>
+        /// エラー原因無し
+        /// </summary>
+        None = 0,
+
+        /// <summary>
+        /// URL(IRI)形式エラー
+        /// </summary>
+        UriError = 1,
+
+        /// <summary>
+        /// プロキシー例外エラー
+        /// </summary>
+        ProxyException = 2,
+
+        /// <summary>
+        /// プロキシーアドレスエラー
+        /// </summary>
+        ProxyAddressError = 3,
+
+        /// <summary>
+        /// 証明書が不正
+        /// </summary>
+        CertException = 4,
+
+        /// <summary>
+        /// 証明書未登録なのでクライアント証明書を正常に関連付ける事ができませんでした。
+        /// </summary>
+        CertUnestablishedError = 5,
+
+        /// <summary>
+        /// 証明書の失効チェック、正当性チェック失敗でした
+        /// </summary>
+        CertValidError = 6,
+
+        /// <summary>
+        /// 証明書を選択することに失敗しました。例えば不正な証明書、該当する証明書がない等のエラー。
+        /// </summary>
+        CertSelectError = 7,
+
+        /// <summary>
+        /// サーバーから受信した HttpStatus がエラーを示す値
+        /// </summary>
+        StatusError = 8,
+
+        /// <summary>
+        /// プログラム上のエラー（不正な引数）
+        /// </summary>
+        ProgramError = 9
+    }
+}
