@@ -252,7 +252,21 @@ namespace dmsgwlog
             /// <summary> PDF分割アプリケーションのロガー </summary>
             PdfSplitter,
             /// <summary> NetTraceアプリケーションのロガー </summary>
-            NetTrace
+            NetTrace,
+            /// <summary> 起動・終了のロガー </summary>
+            LogLogger,
+            /// <summary> 業務処理のロガー </summary>
+            App,
+            /// <summary> 進捗情報のロガー </summary>
+            ProgressInformation,
+            /// <summary> 処理結果通知のロガー </summary>
+            MSG,
+            /// <summary> メイン画面のロガー </summary>
+            Main,
+            /// <summary> 履歴管理のロガー </summary>
+            Application,
+            /// <summary> 通信トレースのロガー </summary>
+            Communication
         };
     }
 }

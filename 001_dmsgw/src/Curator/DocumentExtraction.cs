@@ -182,7 +182,7 @@ namespace dmsgw.Curator
 		private Resource.DmsgwResult.ErrorStatus UploadFileCheck(string path, bool split)
 		{
 			// 登録ファイルの拡張子をチェックする
-			var baseName = path.Replace(this._UserConfig.ActionInfo.UserFolder.UploadFolder, "").TrimStart('\\');
+			var baseName = path.Replace(this._UserConfig.ActionInfo.UserFolder.UploadFolder, "").TrimStart('\\', '/');
 			if (!this._AppConfig.ExistExt(Path.GetExtension(path)))
 			{
 				LogUtil.Write(LogUtil.LoggerName.App, System.Reflection.MethodBase.GetCurrentMethod().DeclaringType, "L0211", baseName);

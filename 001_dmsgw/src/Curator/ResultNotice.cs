@@ -360,7 +360,7 @@ namespace dmsgw.Curator
         var fi = new FileInfo(from);
         // The name stored for the file is relative to root. For example, root C:\w\123 and file
         // C:\w\123\a\b.pdf give a\b.pdf. That relative path is rebuilt under the error folder.
-        var f = from.Replace(root, "").TrimStart(new[] { '\\' });
+        var f = from.Replace(root, "").TrimStart(new[] { '\\', '/' });
         var fileItem = new ErrorInfoItem
         {
           Name = f,

@@ -1092,7 +1092,7 @@ namespace dmsgw.Forms
                 }
 
                 // アップロードの完了通知
-                if ( taskType == Tasks.TaskControl.TaskTypes.Upload 
+                if ( taskType == Tasks.TaskControl.TaskTypes.Curator 
                     && resultObject is NoticeHandler)
                 {
                     NoticeHandler notice = resultObject as NoticeHandler;

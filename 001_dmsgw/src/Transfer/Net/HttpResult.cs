@@ -53,6 +53,31 @@ namespace dmsgw.Transfer.Net
         /// <summary>
         /// プログラム上のエラー（不正な引数）
         /// </summary>
-        ProgramError = 9
+        ProgramError = 9,
+
+        /// <summary>
+        /// 送信要求を受け付けた（応答は別スレッドで通知）
+        /// </summary>
+        RequestAccept = 10,
+
+        /// <summary>
+        /// クライアント証明書が見つからない
+        /// </summary>
+        ClientCertNotFound = 11,
+
+        /// <summary>
+        /// クライアント証明書の構築に失敗した
+        /// </summary>
+        ClientCretBuild = 12,
+
+        /// <summary>
+        /// クライアント証明書の承認エラー
+        /// </summary>
+        ClientCretAckError = 13,
+
+        /// <summary>
+        /// クライアント証明書が拒否された
+        /// </summary>
+        ClientCretDenied = 14
     }
 }
