@@ -96,6 +96,10 @@ namespace dmsgw.Forms
         public ErrorDataGridControl()
         {
             InitializeComponent();
+            // Mono's BindingSource resolves DataMember when DataSource is set, before the table is
+            // added to the DataSet, so the member is bound again once the table is there.
+            eventBindingSource.DataMember = string.Empty;
+            eventBindingSource.DataMember = eventMessage.TableName;
         }
         /// <summary>
         /// DataGridViewで行を選択したときのイベント
