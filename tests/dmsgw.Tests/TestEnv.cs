@@ -1,0 +1,49 @@
+using System;
+using System.IO;
+using System.Reflection;
+using dmsgw.Config;
+using dmsgwlog;
+
+namespace dmsgw.Tests
+{
+    /// <summary>
+    /// Points PathConfig at a temporary program folder holding a copy of the shipped Settings
+    /// (its ExecFolder comes from Application.StartupPath, the SDK's folder under the test host).
+    /// </summary>
+    internal static class TestEnv
+    {
+        private static readonly object Lock = new object();
+        private static string _Root;
+
+        /// <summary>the program's output folder (Settings, pdfsplitter)</summary>
+        public static string OutputFolder => Path.GetDirectoryName(new Uri(typeof(PathConfig).Assembly.CodeBase).LocalPath);
+
+        public static string Root
+        {
+            get
+            {
+                lock (Lock)
+                {
+                    if (_Root == null)
+                    {
+                        _Root = Path.Combine(Path.GetTempPath(), "dmsgw-tests-" + Guid.NewGuid().ToString("N"));
+                        Copy(Path.Combine(OutputFolder, "Settings"), Path.Combine(_Root, "Settings"));
+                        typeof(PathConfig).GetField("ExecFolder", BindingFlags.NonPublic | BindingFlags.Instance)
+                            .SetValue(PathConfig.CreateInstance(), _Root);
+                        LogUtil.InitLogger(PathConfig.CreateInstance().LogConfigFile, PathConfig.CreateInstance().LogFolder);
+                    }
+                    return _Root;
+                }
+            }
+        }
+
+        public static void Copy(string from, string to)
+        {
+            Directory.CreateDirectory(to);
+            foreach (var file in Directory.GetFiles(from))
+                File.Copy(file, Path.Combine(to, Path.GetFileName(file)), true);
+            foreach (var dir in Directory.GetDirectories(from))
+                Copy(dir, Path.Combine(to, Path.GetFileName(dir)));
+        }
+    }
+}
