@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using dmsgw.Config;
 using dmsgwlog;
@@ -35,6 +36,16 @@ namespace dmsgw.Tests
                     return _Root;
                 }
             }
+        }
+
+        /// <summary>the PDF splitter program beside the program, as PathConfig looks for it</summary>
+        public static void Splitter()
+        {
+            string folder = Path.Combine(Root, "pdfsplitter");
+            if (Directory.Exists(folder)) return;
+            Directory.CreateDirectory(folder);
+            foreach (var file in Directory.GetFiles(OutputFolder).Where(f => f.EndsWith(".dll") || Path.GetFileName(f).StartsWith("pdfsplitter.exe")))
+                File.Copy(file, Path.Combine(folder, Path.GetFileName(file)));
         }
 
         public static void Copy(string from, string to)
