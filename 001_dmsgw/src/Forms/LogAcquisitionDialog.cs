@@ -65,8 +65,8 @@ namespace dmsgw.Forms
             // slashes, matching yyyyMMdd. A partly filled mask fails to parse.
             if (!DateTime.TryParseExact(mtDate.Text, "yyyyMMdd", CultureInfo.InvariantCulture, DateTimeStyles.None, out date))
             {
-                // OK has DialogResult.OK, which would close the form. Resetting it keeps the
-                // dialog open for correction.
+                // OK sets DialogResult only when the input is valid, so the dialog stays open for
+                // correction; the reset is a no-op kept for safety.
                 this.DialogResult = DialogResult.None;
                 mtDate.Focus();
                 resultItem = dmsgwResult.GetResult(DmsgwResult.ErrorStatus.InputError);
@@ -91,7 +91,7 @@ namespace dmsgw.Forms
             Date = mtDate.Text;
 
             //クローズ
-            this.Close();
+            this.DialogResult = DialogResult.OK;
         }
         /// <summary>
         /// ファイル名参照ボタン
@@ -141,7 +141,6 @@ namespace dmsgw.Forms
             //
             // btOK
             //
-            btOK.DialogResult = DialogResult.OK;
             btOK.Location = new Point(168, 89);
             btOK.Name = "btOK";
             btOK.Size = new Size(82, 33);

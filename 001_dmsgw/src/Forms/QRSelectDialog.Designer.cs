@@ -123,7 +123,6 @@ namespace dmsgw.Forms
             // 
             // btOk
             // 
-            this.btOk.DialogResult = System.Windows.Forms.DialogResult.OK;
             this.btOk.Location = new System.Drawing.Point(154, 308);
             this.btOk.Name = "btOk";
             this.btOk.Size = new System.Drawing.Size(81, 33);

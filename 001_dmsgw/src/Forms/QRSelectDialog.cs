@@ -171,8 +171,8 @@ namespace dmsgw.Forms
                 var result = DmsgwResult.CreateInstance().GetResult(DmsgwResult.ErrorStatus.QrSelect);
                 MessageDialog.Show(this, result.ErrorCode);
 
-                // btOk carries DialogResult.OK, so the result must be reset to None here or the
-                // form would still close after the message.
+                // btOk sets DialogResult.OK only after these checks pass, so the form stays open
+                // after the message.
                 this.DialogResult = System.Windows.Forms.DialogResult.None;
                 return;
             }
@@ -188,6 +188,8 @@ namespace dmsgw.Forms
             // Joins location and size into "x,y,w,h", e.g. cells "10,20" and "100,100" give
             // "10,20,100,100".
             this.QRRectangle = string.Format("{0},{1}", this.dgQRLocation.SelectedRows[0].Cells[1].Value, this.dgQRLocation.SelectedRows[0].Cells[2].Value);
+            this.PdfFile = this.txPDFFile.Text;
+            this.DialogResult = System.Windows.Forms.DialogResult.OK;
         }
 
         private int ExecutePdfSplitter(string exeFile, string inputFile, string resultFile, int dpi, int median, int average)

@@ -524,7 +524,6 @@ namespace dmsgw.Forms
             // 
             // btOk
             // 
-            this.btOk.DialogResult = System.Windows.Forms.DialogResult.OK;
             this.btOk.UseVisualStyleBackColor = true;
             this.btOk.Location = new System.Drawing.Point(154, 536);
             this.btOk.Name = "btOk";

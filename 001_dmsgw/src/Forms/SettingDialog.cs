@@ -132,10 +132,9 @@ namespace dmsgw.Forms
 
         private void btOk_Click(object sender, EventArgs e)
         {
-            // btOk carries DialogResult.OK, so a failed check resets it to keep the dialog open.
+            // DialogResult is set only when every check passes, so a failed check keeps the dialog open.
             if (!this.InputCheck())
             {
-                this.DialogResult = DialogResult.None;
                 return;
             }
 
@@ -169,6 +168,7 @@ namespace dmsgw.Forms
             proxy.ProxyPassword = this.txProxyPassword.Text;
 
             UserConfig.Save();
+            this.DialogResult = DialogResult.OK;
         }
 
         /// <summary>
