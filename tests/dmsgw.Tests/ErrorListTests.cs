@@ -14,7 +14,14 @@ namespace dmsgw.Tests
 {
     public class ErrorListTests
     {
-        private static readonly string Console = Path.GetDirectoryName(PathConfig.CreateInstance().ConsoleFile);
+        private static string Console
+        {
+            get
+            {
+                Assert.NotNull(TestEnv.Root);
+                return Directory.CreateDirectory(Path.GetDirectoryName(PathConfig.CreateInstance().ConsoleFile)).FullName;
+            }
+        }
 
         /// <summary>the error list as the main window holds it, shown so that the grid binds</summary>
         private static ErrorDataGridControl Show(Form form)
@@ -36,7 +43,8 @@ namespace dmsgw.Tests
         [Fact]
         public void RowsAreKeptWithinTheLimitSavedLoadedAndDeleted()
         {
-            Assert.NotNull(TestEnv.Root);
+            // the console folder exists once the program has written any error
+            Assert.True(Directory.Exists(Console));
             var config = ApplicationConfig.CreateInstance();
             config.ConsoleLine = 2;
             try
@@ -70,6 +78,7 @@ namespace dmsgw.Tests
         [Fact]
         public void ExportZipEntriesAreNamedRelativeToTheirFolder()
         {
+            Assert.NotNull(TestEnv.Root);
             string folder = Path.Combine(TestEnv.Root, "zipsource");
             Directory.CreateDirectory(Path.Combine(folder, "sub"));
             File.WriteAllText(Path.Combine(folder, "a.xml"), "a");

@@ -16,7 +16,7 @@ namespace dmsgw.Tests
         private readonly string Upload;
         private readonly UserPDFSplit Split = UserConfig.CreateInstance().ActionInfo.PDFSplit;
         private readonly List<NoticeHandler> Notices = new List<NoticeHandler>();
-        private readonly string Ready = PathConfig.CreateInstance().UploadWorkFolder;
+        private string Ready => PathConfig.CreateInstance().UploadWorkFolder;
 
         public SplitterTests()
         {
