@@ -773,7 +773,10 @@ namespace dmsgw.Forms
                     {
                         Process.Start( new System.Diagnostics.ProcessStartInfo()
                         {
-                            FileName = _UserConfig.ActionInfo.UserFolder.UploadFolder,
+                            // Mono's shell execute does not hand a folder to the desktop's opener, so on Unix
+                            // the folder goes to xdg-open.
+                            FileName = Environment.OSVersion.Platform == PlatformID.Unix ? "xdg-open" : _UserConfig.ActionInfo.UserFolder.UploadFolder,
+                            Arguments = Environment.OSVersion.Platform == PlatformID.Unix ? "\"" + _UserConfig.ActionInfo.UserFolder.UploadFolder + "\"" : string.Empty,
                             Verb = "explore"
                         });
                     }
@@ -821,7 +824,10 @@ namespace dmsgw.Forms
                 {
                     Process.Start( new System.Diagnostics.ProcessStartInfo()
                     {
-                        FileName = _PathConfig.LogFolder,
+                        // Mono's shell execute does not hand a folder to the desktop's opener, so on Unix
+                        // the folder goes to xdg-open.
+                        FileName = Environment.OSVersion.Platform == PlatformID.Unix ? "xdg-open" : _PathConfig.LogFolder,
+                        Arguments = Environment.OSVersion.Platform == PlatformID.Unix ? "\"" + _PathConfig.LogFolder + "\"" : string.Empty,
                         Verb = "explore"
                     });
                 }
