@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using dmsgw.Config;
 using dmsgw.Curator;
@@ -63,10 +64,16 @@ namespace dmsgw.Tests
                     var control = Show(form);
                     control.LoadConsole();
                     Assert.Equal(2, control.RowsCount);
+                    // newest first; the user selects the second row
                     Assert.Equal(new[] { Path.Combine(Console, "ERROR_test3.xml") }, control.SelectedErrorFiles);
+                    var grid = (DataGridView)typeof(ErrorDataGridControl).GetField("dgvErrorInfo", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(control);
+                    grid.CurrentCell = grid.Rows[1].Cells[0];
                     control.DeleteSelectedRows();
                     Assert.Equal(1, control.RowsCount);
-                    Assert.False(File.Exists(Path.Combine(Console, "ERROR_test3.xml")));
+                    Assert.False(File.Exists(Path.Combine(Console, "ERROR_test2.xml")));
+                    // the deleted row is gone from the saved console as well
+                    control.LoadConsole();
+                    Assert.Equal(new[] { Path.Combine(Console, "ERROR_test3.xml") }, control.SelectedErrorFiles);
                     control.DeleteAllRows();
                     Assert.Equal(0, control.RowsCount);
                     Assert.Empty(Directory.GetFiles(Console, "*.xml"));

@@ -234,14 +234,19 @@ namespace dmsgw.Forms
             //エラー詳細をクリアする
             dgvErrorDetail.Rows.Clear();
             lbDisposition.Text = String.Empty;
-            foreach (DataGridViewRow row in dgvErrorInfo.SelectedRows)
+            // The selection is taken first and the current cell cleared, so that removing the
+            // current row does not make the grid select it again while it is being removed.
+            var selected = dgvErrorInfo.SelectedRows;
+            dgvErrorInfo.CurrentCell = null;
+            foreach (DataGridViewRow row in selected)
             {
                 if (!row.IsNewRow)
                 {
                     // Cache and file are dropped before the grid row, while the cell value is
-                    // still readable.
+                    // still readable. The row goes from the bound table, as Restrict does: Mono's
+                    // grid does not remove the data row for Rows.Remove.
                     RemoveFileInfo((String)row.Cells["clmErrorFile"].Value);
-                    dgvErrorInfo.Rows.Remove(row);
+                    eventMessage.Rows.Remove(((DataRowView)row.DataBoundItem).Row);
                     removed = true;
                 }
             }
