@@ -1,6 +1,5 @@
 using System.IO;
 using System.Net;
-using System.Net.Sockets;
 using System.Text;
 using System.Threading.Tasks;
 using dmsgw.Transfer;
@@ -13,15 +12,6 @@ namespace dmsgw.Tests
     {
         private static readonly Encoding Euc = Encoding.GetEncoding("euc-jp");
 
-        private static int FreePort()
-        {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            return port;
-        }
-
         private static HttpSettings Settings(int port)
         {
             return new HttpSettings { ServerName = "127.0.0.1", ServerPort = port, ServerObject = "naccs", SendTimeout = 10, SelectProxy = 0 };
@@ -31,7 +21,7 @@ namespace dmsgw.Tests
         public void SendsTheMessageAndAFileAndReadsTheReplyBack()
         {
             Assert.NotNull(TestEnv.Root);
-            int port = FreePort();
+            int port = NaccsStandIn.FreePort();
             var listener = new HttpListener();
             listener.Prefixes.Add(string.Format("http://127.0.0.1:{0}/", port));
             listener.Start();
@@ -68,7 +58,7 @@ namespace dmsgw.Tests
         {
             Assert.NotNull(TestEnv.Root);
             var send = new ComParameter { DataString = "電文" };
-            var ex = Assert.Throws<NaccsHandlerException>(() => new NaccsHandler(null, Settings(FreePort())).HttpRequest("TEST", send));
+            var ex = Assert.Throws<NaccsHandlerException>(() => new NaccsHandler(null, Settings(NaccsStandIn.FreePort())).HttpRequest("TEST", send));
             Assert.Equal(HttpCause.WebException, ex.RequestError);
             Assert.Equal("ConnectFailure", ex.StatusName);
         }
