@@ -583,7 +583,9 @@ namespace dmsgw.Forms
             // ErrorDataGridControl
             //
             AutoScaleDimensions = new SizeF(6F, 12F);
-            AutoScaleMode = AutoScaleMode.Font;
+            // Inherit: the form scales this control; under Mono a Font-scaled user control kept its
+            // designed width while its children grew, so the list was cut off on the right.
+            AutoScaleMode = AutoScaleMode.Inherit;
             AutoSize = true;
             Controls.Add(grpErrorInfo);
             Name = "ErrorDataGridControl";

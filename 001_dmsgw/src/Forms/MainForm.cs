@@ -487,6 +487,8 @@ namespace dmsgw.Forms
                 this.Cursor = Cursors.WaitCursor;
 
                 dgvErrorControl.DeleteSelectedRows();
+                // Mono's grid raises no selection event after its rows are removed.
+                OnErrorRowsSelected( dgvErrorControl.SelectedRowsCount);
 
                 this.Cursor = Cursors.Default;
             }
@@ -528,6 +530,8 @@ namespace dmsgw.Forms
                 this.Cursor = Cursors.WaitCursor;
 
                 dgvErrorControl.DeleteAllRows();
+                // Mono's grid raises no selection event after its rows are removed.
+                OnErrorRowsSelected( 0);
 
                 this.Cursor = Cursors.Default;
             }

@@ -267,7 +267,8 @@ namespace dmsgw.Forms
             this.nmAverageDimension.Name = "nmAverageDimension";
             this.nmAverageDimension.Size = new System.Drawing.Size(34, 19);
             this.nmAverageDimension.TabIndex = 9;
-            this.nmAverageDimension.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
+            // Left-aligned: Mono's narrow up-down box hides right-aligned text behind its buttons.
+            this.nmAverageDimension.TextAlign = System.Windows.Forms.HorizontalAlignment.Left;
             this.nmAverageDimension.Value = new decimal(new int[] {
             3,
             0,
@@ -293,7 +294,8 @@ namespace dmsgw.Forms
             this.nmMedianDimension.Name = "nmMedianDimension";
             this.nmMedianDimension.Size = new System.Drawing.Size(34, 19);
             this.nmMedianDimension.TabIndex = 7;
-            this.nmMedianDimension.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
+            // Left-aligned: Mono's narrow up-down box hides right-aligned text behind its buttons.
+            this.nmMedianDimension.TextAlign = System.Windows.Forms.HorizontalAlignment.Left;
             this.nmMedianDimension.Value = new decimal(new int[] {
             6,
             0,
