@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using dmsgw.Config;
+using dmsgw.Utils;
 using dmsgwlog;
 
 namespace dmsgw.Tests
@@ -28,7 +29,7 @@ namespace dmsgw.Tests
                     if (_Root == null)
                     {
                         _Root = Path.Combine(Path.GetTempPath(), "dmsgw-tests-" + Guid.NewGuid().ToString("N"));
-                        Copy(Path.Combine(OutputFolder, "Settings"), Path.Combine(_Root, "Settings"));
+                        FileUtil.CopyFolderFile(Path.Combine(OutputFolder, "Settings"), Path.Combine(_Root, "Settings"), true);
                         typeof(PathConfig).GetField("ExecFolder", BindingFlags.NonPublic | BindingFlags.Instance)
                             .SetValue(PathConfig.CreateInstance(), _Root);
                         LogUtil.InitLogger(PathConfig.CreateInstance().LogConfigFile, PathConfig.CreateInstance().LogFolder);
@@ -46,15 +47,6 @@ namespace dmsgw.Tests
             Directory.CreateDirectory(folder);
             foreach (var file in Directory.GetFiles(OutputFolder).Where(f => f.EndsWith(".dll") || Path.GetFileName(f).StartsWith("pdfsplitter.exe")))
                 File.Copy(file, Path.Combine(folder, Path.GetFileName(file)));
-        }
-
-        public static void Copy(string from, string to)
-        {
-            Directory.CreateDirectory(to);
-            foreach (var file in Directory.GetFiles(from))
-                File.Copy(file, Path.Combine(to, Path.GetFileName(file)), true);
-            foreach (var dir in Directory.GetDirectories(from))
-                Copy(dir, Path.Combine(to, Path.GetFileName(dir)));
         }
     }
 }

@@ -775,14 +775,7 @@ namespace dmsgw.Forms
                 {
                     if( Directory.Exists( _UserConfig.ActionInfo.UserFolder.UploadFolder))
                     {
-                        Process.Start( new System.Diagnostics.ProcessStartInfo()
-                        {
-                            // Mono's shell execute does not hand a folder to the desktop's opener, so on Unix
-                            // the folder goes to xdg-open.
-                            FileName = Environment.OSVersion.Platform == PlatformID.Unix ? "xdg-open" : _UserConfig.ActionInfo.UserFolder.UploadFolder,
-                            Arguments = Environment.OSVersion.Platform == PlatformID.Unix ? "\"" + _UserConfig.ActionInfo.UserFolder.UploadFolder + "\"" : string.Empty,
-                            Verb = "explore"
-                        });
+                        Process.Start( FolderStartInfo( _UserConfig.ActionInfo.UserFolder.UploadFolder));
                     }
                     else
                     {
@@ -811,6 +804,23 @@ namespace dmsgw.Forms
         }
 
         /// <summary>
+        /// フォルダーを開くプロセスの起動情報
+        /// </summary>
+        /// <param name="folder">フォルダー</param>
+        private static ProcessStartInfo FolderStartInfo( string folder)
+        {
+            // Mono's shell execute does not hand a folder to the desktop's opener, so on Unix
+            // the folder goes to xdg-open.
+            bool unix = Environment.OSVersion.Platform == PlatformID.Unix;
+            return new ProcessStartInfo()
+            {
+                FileName = unix ? "xdg-open" : folder,
+                Arguments = unix ? "\"" + folder + "\"" : string.Empty,
+                Verb = "explore"
+            };
+        }
+
+        /// <summary>
         /// ログを開くボタンイベント
         /// </summary>
         /// <param name="sender">オプション</param>
@@ -826,14 +836,7 @@ namespace dmsgw.Forms
                 // ログフォルダー
                 if (Directory.Exists( _PathConfig.LogFolder))
                 {
-                    Process.Start( new System.Diagnostics.ProcessStartInfo()
-                    {
-                        // Mono's shell execute does not hand a folder to the desktop's opener, so on Unix
-                        // the folder goes to xdg-open.
-                        FileName = Environment.OSVersion.Platform == PlatformID.Unix ? "xdg-open" : _PathConfig.LogFolder,
-                        Arguments = Environment.OSVersion.Platform == PlatformID.Unix ? "\"" + _PathConfig.LogFolder + "\"" : string.Empty,
-                        Verb = "explore"
-                    });
+                    Process.Start( FolderStartInfo( _PathConfig.LogFolder));
                 }
                 else
                 {
