@@ -1,6 +1,8 @@
 using System;
 using System.Drawing;
 using System.IO;
+using System.IO.Compression;
+using System.Text;
 using System.Xml.Xsl;
 using dmsgw.Config;
 using dmsgw.Resource;
@@ -23,6 +25,42 @@ namespace dmsgw.Tests
             var loaded = XmlUtil.LoadFromFile<UserConfig>(PathConfig.CreateInstance().UserConfigFile);
             Assert.Equal(new Point(120, 45), loaded.FormLocationConvert);
             Assert.Equal("2026/12/13 10:00:00", loaded.LastUploadTime);
+        }
+
+        [Fact]
+        public void TheProxyPasswordIsSavedEncryptedAndReadBack()
+        {
+            Assert.NotNull(TestEnv.Root);
+            var proxy = UserConfig.CreateInstance().NaccsInfo.Http.Proxy;
+            try
+            {
+                proxy.ProxyPassword = "Secret99";
+                UserConfig.Save();
+                string file = PathConfig.CreateInstance().UserConfigFile;
+                Assert.DoesNotContain(Convert.ToBase64String(Encoding.Unicode.GetBytes("Secret99")), File.ReadAllText(file));
+                Assert.Equal("Secret99", XmlUtil.LoadFromFile<UserConfig>(file).NaccsInfo.Http.Proxy.ProxyPassword);
+                // a settings file saved before the password was encrypted
+                Assert.Equal("Old1", new UserProxy { EncryptPassword = Encoding.Unicode.GetBytes("Old1") }.ProxyPassword);
+            }
+            finally { proxy.ProxyPassword = string.Empty; }
+        }
+
+        [Fact]
+        public void ABareFileNameIsWrittenInTheCurrentFolder()
+        {
+            string folder = Directory.CreateDirectory(Path.Combine(TestEnv.Root, "bare")).FullName;
+            File.WriteAllText(Path.Combine(folder, "a.txt"), "a");
+            string current = Environment.CurrentDirectory;
+            try
+            {
+                Environment.CurrentDirectory = folder;
+                XmlUtil.SaveAsFile("bare.xml", new StatusInfo { Status = "正常運転中" });
+                ZipUtil.Create("bare.zip", folder, Path.Combine(folder, "a.txt"));
+            }
+            finally { Environment.CurrentDirectory = current; }
+            Assert.Equal("正常運転中", XmlUtil.LoadFromFile<StatusInfo>(Path.Combine(folder, "bare.xml")).Status);
+            using (var zip = ZipFile.OpenRead(Path.Combine(folder, "bare.zip")))
+                Assert.Equal("a.txt", Assert.Single(zip.Entries).FullName);
         }
 
         [Fact]

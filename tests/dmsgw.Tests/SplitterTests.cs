@@ -2,9 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Diagnostics;
+using System.Reflection;
 using System.Threading;
+using System.Threading.Tasks;
+using System.Windows.Forms;
 using dmsgw.Config;
 using dmsgw.Curator;
+using dmsgw.Forms;
 using PdfSharp.Pdf.IO;
 using Xunit;
 
@@ -44,6 +49,74 @@ namespace dmsgw.Tests
         private static int Pages(string pdf)
         {
             return PdfReader.Open(pdf, PdfDocumentOpenMode.Import).PageCount;
+        }
+
+        /// <summary>runs the action with a splitter that writes noise bytes to standard error, then the result as given</summary>
+        private static void WithSplitter(int noise, string extResult, string splitResult, Action run)
+        {
+            string exe = PathConfig.CreateInstance().PdfSplitterApplication;
+            File.Move(exe, exe + ".real");
+            try
+            {
+                File.WriteAllText(exe, "#!/bin/sh\nhead -c " + noise + " /dev/zero | tr '\\0' x >&2\n"
+                    + "for a in \"$@\"; do case \"$a\" in /ot:*) out=\"${a#/ot:}\";; esac; done; mkdir -p \"$(dirname \"$out\")\"\n"
+                    + "if [ \"$1\" = /ext ]; then printf '" + extResult + "' > \"$out\"; exit 0; fi\n"
+                    + "printf '" + splitResult + "' > \"$out\"; exit 1\n");
+                Process.Start("chmod", "+x \"" + exe + "\"").WaitForExit();
+                run();
+            }
+            finally
+            {
+                File.Delete(exe);
+                File.Move(exe + ".real", exe);
+            }
+        }
+
+        /// <summary>the QR dialog's extraction of the PDF; message boxes it opens are closed</summary>
+        private static QRSelectDialog Extract(string pdf)
+        {
+            var dialog = new QRSelectDialog();
+            ((TextBox)typeof(QRSelectDialog).GetField("txPDFFile", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog)).Text = pdf;
+            var closer = new System.Windows.Forms.Timer { Interval = 200 };
+            closer.Tick += (s, e) => { foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f != dialog).ToList()) f.Close(); };
+            closer.Start();
+            typeof(QRSelectDialog).GetMethod("btExtraction_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dialog, new object[] { null, EventArgs.Empty });
+            closer.Stop();
+            return dialog;
+        }
+
+        private static DataGridView Rows(QRSelectDialog dialog)
+        {
+            return (DataGridView)typeof(QRSelectDialog).GetField("dgQRLocation", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog);
+        }
+
+        [Fact]
+        public void ASplitterThatWritesMuchToStandardErrorIsNotWaitedOnForever()
+        {
+            string pdf = Path.Combine(Upload, "noisy.pdf");
+            TestPdf.Create(pdf, false, "N" + Id);
+            Split.QRSplit = true;
+            WithSplitter(300000, "N1\\t10\\t20\\t100\\t100\\n", "QR", () =>
+            {
+                var extract = Task.Run(() => Rows(Extract(pdf)).Rows.Count);
+                Assert.True(extract.Wait(TimeSpan.FromSeconds(60)));
+                Assert.Equal(1, extract.Result);
+                var run = Task.Run(() => Run(pdf));
+                Assert.True(run.Wait(TimeSpan.FromSeconds(60)));
+            });
+            Assert.Equal("E301", Assert.Single(Notices).ErrorCode);
+        }
+
+        [Fact]
+        public void AnExtractionThatFailsPartwayLeavesNoRowToChoose()
+        {
+            string pdf = Path.Combine(Upload, "short.pdf");
+            TestPdf.Create(pdf, false, "S" + Id);
+            WithSplitter(0, "S1\\t10\\t20\\t100\\t100\\nS2\\t30\\n", "", () =>
+            {
+                QRSelectDialog dialog = Extract(pdf);
+                Assert.Equal(0, Rows(dialog).Rows.Count);
+            });
         }
 
         [Fact]

@@ -1,3 +1,4 @@
+using System.Security.Cryptography;
 using System.Text;
 using System.Xml;
 using System.Xml.Serialization;
@@ -99,14 +100,23 @@ namespace dmsgw.Config
                 if (ProxyPassword == null || ProxyPassword == "")
                 { return null; }
 
-                var password = Encoding.Unicode.GetBytes(ProxyPassword);
+                var password = ProtectedData.Protect(Encoding.Unicode.GetBytes(ProxyPassword), null, DataProtectionScope.CurrentUser);
 
                 return password;
 
             }
             set
             {
-                this.ProxyPassword = Encoding.Unicode.GetString(value);
+                byte[] password;
+                try
+                {
+                    password = ProtectedData.Unprotect(value, null, DataProtectionScope.CurrentUser);
+                }
+                catch (CryptographicException)
+                {   //  暗号化前の形式で保存された値
+                    password = value;
+                }
+                this.ProxyPassword = Encoding.Unicode.GetString(password);
             }
         }
         #endregion

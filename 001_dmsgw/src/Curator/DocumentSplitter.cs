@@ -94,9 +94,9 @@ namespace dmsgw.Curator
                 }
                 else if (result == 1)
                 {   //  QR異常
-                    // The splitter writes its error text to the result file; this assumes the file
-                    // exists whenever the exit code is nonzero.
-                    string error = File.ReadAllText(this._PathConfig.PdfSplitterResult, Encoding.UTF8);
+                    // The splitter writes its error text to the result file; a splitter that exits
+                    // without writing it gives an empty text.
+                    string error = File.Exists(this._PathConfig.PdfSplitterResult) ? File.ReadAllText(this._PathConfig.PdfSplitterResult, Encoding.UTF8) : string.Empty;
                     LogUtil.Write(LogUtil.LoggerName.ProgressInformation, MethodBase.GetCurrentMethod().DeclaringType, "L0218", file, error);
                     List<string> files2 = new List<string>();
                     files2.Add(file);
@@ -104,7 +104,7 @@ namespace dmsgw.Curator
                 }
                 else
                 {   //  重要エラー
-                    string error = File.ReadAllText(this._PathConfig.PdfSplitterResult, Encoding.UTF8);
+                    string error = File.Exists(this._PathConfig.PdfSplitterResult) ? File.ReadAllText(this._PathConfig.PdfSplitterResult, Encoding.UTF8) : string.Empty;
                     LogUtil.Write(LogUtil.LoggerName.ProgressInformation, MethodBase.GetCurrentMethod().DeclaringType, "L0218", file, error);
                     List<string> files2 = new List<string>();
                     files2.Add(file);
@@ -167,18 +167,21 @@ namespace dmsgw.Curator
             // parsing.
             startInfo.Arguments = string.Format("/dev:\"{0}\" /in:\"{1}\" /wk:\"{2}\" /ot:\"{3}\"", parmFile, inputFile, workFolder, resultFile);
             startInfo.WorkingDirectory = Path.GetDirectoryName(exeFile);
-            // Standard error is redirected but never read; if the splitter writes a large amount
-            // to it, the pipe can fill and WaitForExit may not return.
+            // Standard error is redirected and read to its end before the wait, so a splitter that
+            // writes a large amount to it cannot fill the pipe and block.
             startInfo.RedirectStandardError = true;
             startInfo.UseShellExecute = false;
             startInfo.CreateNoWindow = true;
 
             //  分割処理の実行
-            Process process = Process.Start(startInfo);
-            // Blocks with no timeout until the splitter exits, so a hung splitter also blocks this
-            // step and cancellation is only checked between files.
-            process.WaitForExit();
-            return process.ExitCode;
+            using (Process process = Process.Start(startInfo))
+            {
+                process.StandardError.ReadToEnd();
+                // Blocks with no timeout until the splitter exits, so a hung splitter also blocks
+                // this step and cancellation is only checked between files.
+                process.WaitForExit();
+                return process.ExitCode;
+            }
         }
 
         #endregion

@@ -71,9 +71,8 @@ namespace dmsgw.Curator
                 }
 
                 FileInfo[] files = FileUtil.GetFileByName(folder);
-                // Length is never negative, so this only skips a null result; an empty folder goes
-                // on to the checks and upload with no files.
-                if (files == null || files.Length < 0)
+                // A folder with no files is skipped, so it is not counted as uploaded.
+                if (files == null || files.Length < 1)
                     continue;
 
                 //  アップロード
@@ -189,9 +188,8 @@ namespace dmsgw.Curator
             List<FileInfo> ups = new List<FileInfo>();
             foreach(FileInfo file in files)
             {
-                // With an empty batch this can still be true for a file of exactly the limit,
-                // which would send an empty batch first.
-                if ((sendSize + file.Length) >= this._AppConfig.UploadSizeLimitByte)
+                // An empty batch is never sent, even for a file of exactly the limit.
+                if (ups.Count > 0 && (sendSize + file.Length) >= this._AppConfig.UploadSizeLimitByte)
                 {
                     level = this.Upload(_UserConfig.UserID, _UserConfig.Password, no, folder, ups);
                     // The first failed batch stops the folder; batches already sent are not rolled

@@ -52,10 +52,11 @@ namespace dmsgw.Forms
                 else
                 {
                     // Raising the owner to topmost keeps the modal box and its owner above other
-                    // applications' windows while the user answers; it is reset afterwards.
+                    // applications' windows while the user answers; it is restored afterwards.
+                    bool topMost = owner.TopMost;
                     owner.TopMost = true;
                     result = MessageBox.Show(newmessage, caption, button, icon);
-                    owner.TopMost = false;
+                    owner.TopMost = topMost;
                 }
             }
             catch (Exception ex)

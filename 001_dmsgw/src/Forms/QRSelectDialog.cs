@@ -130,8 +130,8 @@ namespace dmsgw.Forms
                     {
                         // Each line needs at least five tab-separated fields (value, x, y, width,
                         // height). "A\t10\t20\t100\t100" becomes the row "A", "10,20", "100,100".
-                        // A shorter line throws, and the catch below reports it as an extraction
-                        // error.
+                        // A shorter line throws, and the catch below clears the rows and reports it
+                        // as an extraction error.
                         var resultArray = readLine.Split('\t');
                         this.dgQRLocation.Rows.Add(resultArray[0], string.Format("{0},{1}", resultArray[1], resultArray[2]), string.Format("{0},{1}", resultArray[3], resultArray[4]));
                     }
@@ -155,8 +155,9 @@ namespace dmsgw.Forms
             catch (Exception ex)
             {
                 // An exception skips the reset after the call, so the cursor is restored here as
-                // well.
+                // well; rows of an extraction that failed partway are not offered for choice.
                 this.Cursor = Cursors.Default;
+                this.dgQRLocation.Rows.Clear();
                 this.txPDFFile.Focus();
                 var result = DmsgwResult.CreateInstance().GetResult(DmsgwResult.ErrorStatus.QrExtract);
                 MessageDialog.Show(this, result.ErrorCode, ex.Message);
@@ -211,10 +212,14 @@ namespace dmsgw.Forms
             processInfo.UseShellExecute = false;
             processInfo.CreateNoWindow = true;
 
-            var result = System.Diagnostics.Process.Start(processInfo);
-            // Blocks the UI thread until the tool exits; the wait cursor set above covers this.
-            result.WaitForExit();
-            return result.ExitCode;
+            using (var result = System.Diagnostics.Process.Start(processInfo))
+            {
+                // Standard error is read to its end so a tool that writes much to it cannot block.
+                result.StandardError.ReadToEnd();
+                // Blocks the UI thread until the tool exits; the wait cursor set above covers this.
+                result.WaitForExit();
+                return result.ExitCode;
+            }
         }
 
         private void chMedian_Click(object sender, EventArgs e)

@@ -137,7 +137,7 @@ namespace dmsgw.Resource
                 sb.AppendLine(string.Format("{0} {1}", string.IsNullOrEmpty(item.Name) ? string.Empty :  item.Name,item.Size.ToString("###,0")));
             }
             sb.AppendLine();
-            if (!Directory.Exists(Path.GetDirectoryName(txtFileName)))
+            if (!string.IsNullOrEmpty(Path.GetDirectoryName(txtFileName)) && !Directory.Exists(Path.GetDirectoryName(txtFileName)))
             {
                 Directory.CreateDirectory(Path.GetDirectoryName(txtFileName));
             }

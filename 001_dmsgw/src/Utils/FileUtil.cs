@@ -35,8 +35,12 @@ namespace dmsgw.Utils
             if (Directory.Exists(folder))
             {
                 DirectoryInfo di = new DirectoryInfo(folder);
-                // Only the top folder's read-only flag is cleared; files inside that are read-only
-                // can still make the recursive delete throw.
+                // The read-only flags of the top folder and of the files inside are cleared, so the
+                // recursive delete does not throw on them.
+                foreach (FileInfo fi in di.GetFiles("*", SearchOption.AllDirectories))
+                {
+                    fi.Attributes = fi.Attributes & ~System.IO.FileAttributes.ReadOnly;
+                }
                 if ((di.Attributes & System.IO.FileAttributes.ReadOnly) == System.IO.FileAttributes.ReadOnly)
                 {
                     // 読み取り専属性の解除

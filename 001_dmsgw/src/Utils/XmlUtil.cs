@@ -14,10 +14,9 @@ namespace dmsgw.Utils
         /// <param name="xmlFileName">ファイル名</param>
         public static void SaveAsFile(string xmlFileName, object obj)
         {
-            // A bare file name gives an empty folder here, and Directory.CreateDirectory throws on
-            // an empty path.
+            // A bare file name gives an empty folder here: the file goes in the current folder.
             string folder = Path.GetDirectoryName(xmlFileName);
-            if (!Directory.Exists(folder))
+            if (!string.IsNullOrEmpty(folder) && !Directory.Exists(folder))
             {
                 Directory.CreateDirectory(folder);
             }

@@ -27,7 +27,7 @@ namespace dmsgw.Utils
         public static void Create(string zipfile, string current, params string[] files)
         {
             string folder = Path.GetDirectoryName(zipfile);
-            if (!Directory.Exists(folder))
+            if (!string.IsNullOrEmpty(folder) && !Directory.Exists(folder))
             {
                 Directory.CreateDirectory(folder);
             }
