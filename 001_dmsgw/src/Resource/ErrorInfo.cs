@@ -137,9 +137,10 @@ namespace dmsgw.Resource
                 sb.AppendLine(string.Format("{0} {1}", string.IsNullOrEmpty(item.Name) ? string.Empty :  item.Name,item.Size.ToString("###,0")));
             }
             sb.AppendLine();
-            if (!string.IsNullOrEmpty(Path.GetDirectoryName(txtFileName)) && !Directory.Exists(Path.GetDirectoryName(txtFileName)))
+            string folder = Path.GetDirectoryName(txtFileName);
+            if (!string.IsNullOrEmpty(folder) && !Directory.Exists(folder))
             {
-                Directory.CreateDirectory(Path.GetDirectoryName(txtFileName));
+                Directory.CreateDirectory(folder);
             }
             File.WriteAllText(txtFileName, sb.ToString(), Encoding.UTF8);
         }
